@@ -271,7 +271,8 @@ namespace Setup1
 
             using (Bitmap bitmap = new Bitmap(image))
             {
-                bitmap.Save(file);
+                // Image.Save hands the path to libgdiplus, which MONO_IOMAP does not map.
+                bitmap.Save(file.Replace('\\', Path.DirectorySeparatorChar));
             }
         }
 
@@ -286,7 +287,8 @@ namespace Setup1
 
             using (Bitmap bitmap = new Bitmap(image))
             {
-                bitmap.Save(file, format);
+                // Image.Save hands the path to libgdiplus, which MONO_IOMAP does not map.
+                bitmap.Save(file.Replace('\\', Path.DirectorySeparatorChar), format);
             }
         }
 
