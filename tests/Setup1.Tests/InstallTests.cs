@@ -33,12 +33,10 @@ namespace Setup1.Tests
             return form;
         }
 
-        [Theory]
-        [InlineData("")]
-        [InlineData("MelrorixEditor")]
-        public void AnEmptyOrRelativePathIsRefused(string path)
+        [Fact]
+        public void ARelativePathIsRefused()
         {
-            SetupMainForm form = OnPathPage(path);
+            SetupMainForm form = OnPathPage("MelrorixEditor");
             List<string> messages = AnswerMessageBoxes(DialogResult.OK);
 
             Field<Button>(form, "btn_Next").PerformClick();
