@@ -255,9 +255,10 @@ namespace Setup1
                 file1.Delete(); 
             }
 
-            System.IO.FileStream fs = new System.IO.FileStream(file, System.IO.FileMode.Create, System.IO.FileAccess.Write);
-            fs.Write(bytes, 0, bytes.Length);
-            fs.Close();
+            using (System.IO.FileStream fs = new System.IO.FileStream(file, System.IO.FileMode.Create, System.IO.FileAccess.Write))
+            {
+                fs.Write(bytes, 0, bytes.Length);
+            }
         }
 
         private void createImageFile(Image image, string file)
@@ -303,12 +304,12 @@ namespace Setup1
 
         private void createFile(string str, string file)
         {
-            FileStream fileStream = new FileStream(file, FileMode.Create, FileAccess.Write);
-            StreamWriter streamWriter = new StreamWriter(fileStream, Encoding.UTF8);
-            streamWriter.Write(str);
-            streamWriter.Flush();
-            streamWriter.Close();
-            fileStream.Close();
+            using (FileStream fileStream = new FileStream(file, FileMode.Create, FileAccess.Write))
+            using (StreamWriter streamWriter = new StreamWriter(fileStream, Encoding.UTF8))
+            {
+                streamWriter.Write(str);
+                streamWriter.Flush();
+            }
         }
 
         private void ActiveEvent(string str)

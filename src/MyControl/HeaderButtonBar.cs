@@ -55,9 +55,13 @@ namespace Setup1.MyControl
             // them.
             base.OnPaint(pe);
             Graphics g = pe.Graphics;
-            OnPaintBackColor(g, new SolidBrush(Color.FromArgb(212, 224, 236)), _arcWidth, _arcHeight);
-            OnPaintActive(mode, g, _arcWidth, _arcHeight);
-            OnPaintBorder(g, new Pen(Color.FromArgb(157, 183, 200)), _arcWidth, _arcHeight);
+            using (SolidBrush brush = new SolidBrush(Color.FromArgb(212, 224, 236)))
+            using (Pen pen = new Pen(Color.FromArgb(157, 183, 200)))
+            {
+                OnPaintBackColor(g, brush, _arcWidth, _arcHeight);
+                OnPaintActive(mode, g, _arcWidth, _arcHeight);
+                OnPaintBorder(g, pen, _arcWidth, _arcHeight);
+            }
             OnPaintImage(g, Properties.Resources.min, Properties.Resources.max, Properties.Resources.close);
         }
         private void OnPaintBorder(Graphics g, Pen pen, int arcWidth, int arcHeight)
@@ -178,7 +182,7 @@ namespace Setup1.MyControl
                     mode = ButtonState.MouseLeave;
                 }
                 this.Refresh();
-                base.OnMouseEnter(e);
+                base.OnMouseMove(e);
             }
         }
         protected override void OnMouseLeave(EventArgs e)

@@ -121,13 +121,6 @@ namespace Setup1.MyControl
             {
                 base.OnPaint(pe);
             }
-            // Runs for every FlatStyle after the branch above, so Popup and other styles also get
-            // the custom image and text over the base painting.
-            if (!(null == this.Image))
-            {
-                DrawImage(pe.Graphics, this.Image);
-            }
-            DrawText(pe.Graphics,this.Text);
         }
         /// <summary>
         /// Width-1 and Height-1 because DrawRectangle with a one-pixel pen covers one pixel past
@@ -135,26 +128,34 @@ namespace Setup1.MyControl
         /// </summary>
         private void DrawBorder(Graphics g, Color color)
         {
-            g.DrawRectangle(new Pen(color), 0, 0, this.Width - 1, this.Height - 1);
+            using (Pen pen = new Pen(color))
+            {
+                g.DrawRectangle(pen, 0, 0, this.Width - 1, this.Height - 1);
+            }
         }
         private void DrawBackColor_Leave(Graphics g, Color color, MyButtonState state, FlatStyle style)
         {
             Rectangle rectangle = new Rectangle(0, 0, this.Width, this.Height);
             if (style == FlatStyle.Flat)
             {
-                g.FillRectangle(new SolidBrush(color), rectangle);
+                using (SolidBrush brush = new SolidBrush(color))
+                {
+                    g.FillRectangle(brush, rectangle);
+                }
             }
             else if (style == FlatStyle.Standard)
             {
                 // The two Red colours are placeholders. InterpolationColors replaces them with the
                 // start colour at top and bottom and the given colour at the middle.
-                LinearGradientBrush lb = new LinearGradientBrush(rectangle, Color.Red, Color.Red, LinearGradientMode.Vertical);
-                ColorBlend cb = new ColorBlend();
-                cb.Colors = new Color[] { _startColor, color, _startColor };
-                cb.Positions = new float[] { 0, 0.5f, 1 };
+                using (LinearGradientBrush lb = new LinearGradientBrush(rectangle, Color.Red, Color.Red, LinearGradientMode.Vertical))
+                {
+                    ColorBlend cb = new ColorBlend();
+                    cb.Colors = new Color[] { _startColor, color, _startColor };
+                    cb.Positions = new float[] { 0, 0.5f, 1 };
 
-                lb.InterpolationColors = cb;
-                g.FillRectangle(lb, rectangle);
+                    lb.InterpolationColors = cb;
+                    g.FillRectangle(lb, rectangle);
+                }
             }
         }
         private void DrawBackColor_Over(Graphics g, Color color, MyButtonState state, FlatStyle style)
@@ -163,7 +164,10 @@ namespace Setup1.MyControl
             if (style == FlatStyle.Flat)
             {
                 // Fills one pixel short on the right and bottom, where DrawBorder then draws.
-                g.FillRectangle(new SolidBrush(color), 0, 0, this.Width - 1, this.Height - 1);
+                using (SolidBrush brush = new SolidBrush(color))
+                {
+                    g.FillRectangle(brush, 0, 0, this.Width - 1, this.Height - 1);
+                }
             }
             else if (style == FlatStyle.Standard)
             {

@@ -114,6 +114,35 @@ namespace Setup1.Tests
             Assert.Equal(ButtonState.MouseLeave, Field<ButtonState>(bar, "mode"));
         }
 
+        [Fact]
+        public void ButtonsDrawTheirImageOnce()
+        {
+            // Half-transparent black over the background halves it once; a second draw would
+            // quarter it.
+            MyButton button = new MyButton { Size = new System.Drawing.Size(88, 28) };
+            System.Drawing.Color background = Paint(button).GetPixel(44, 14);
+            System.Drawing.Bitmap image = new System.Drawing.Bitmap(20, 20);
+            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(image))
+            {
+                g.Clear(System.Drawing.Color.FromArgb(128, 0, 0, 0));
+            }
+            button.Image = image;
+
+            System.Drawing.Color pixel = Paint(button).GetPixel(44, 14);
+
+            Assert.InRange(pixel.G, background.G / 2 - 3, background.G / 2 + 3);
+        }
+
+        private static System.Drawing.Bitmap Paint(Control control)
+        {
+            System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(control.Width, control.Height);
+            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bitmap))
+            {
+                Call(control, "OnPaint", new PaintEventArgs(g, control.ClientRectangle));
+            }
+            return bitmap;
+        }
+
         private static HeaderButtonBar HeaderBar(Form form)
         {
             foreach (Control control in form.Controls)
