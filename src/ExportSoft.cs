@@ -229,7 +229,7 @@ namespace Setup1
                     string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
                     Directory.CreateDirectory(dir);
                     string filepath = Path.Combine(dir, filename);
-                    System.Net.ServicePointManager.SecurityProtocol |= (System.Net.SecurityProtocolType)3072;
+                    System.Net.ServicePointManager.SecurityProtocol |= System.Net.SecurityProtocolType.Tls12;
                     System.Net.WebClient Client = new System.Net.WebClient();
                     Client.DownloadFile("https://downloads.example/runtime/" + filename, filepath);
                     var p = System.Diagnostics.Process.Start(filepath, "/install /quiet /norestart");
