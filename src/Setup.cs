@@ -50,7 +50,7 @@ namespace Setup1
             // named semaphore is always released. The initial count is 0 and the maximum is 1, so
             // a Release while the count is already 1 throws SemaphoreFullException.
             Semaphore semaphore = new Semaphore(0, 1, "MelrorixEditorSemaphore");
-            int semaphorePrevious = semaphore.Release();
+            semaphore.Release();
         }
         /// <summary>
         /// Checks again each time RetryForm returns OK, and any other result gives false. Each
@@ -58,8 +58,7 @@ namespace Setup1
         /// </summary>
         private static bool hasRun()
         {
-            bool downloaded = LinkManager.Link.hasRun();
-            if(!downloaded)
+            if(!LinkManager.Link.hasRun())
             {
                 if(new RetryForm().ShowDialog()==DialogResult.OK)
                 return hasRun();
