@@ -22,7 +22,7 @@ namespace Setup1
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
-            if (IsInstall())
+            if (IsNotInstalled())
             {
                 if (hasRun())
                 {
@@ -70,7 +70,7 @@ namespace Setup1
         /// Returns true when the tool is not installed: the key is missing or MelrorixEditorPath is
         /// empty. Main treats false as already installed and asks before overwriting.
         /// </summary>
-        private static bool IsInstall()
+        private static bool IsNotInstalled()
         {
             RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\MelrorixEditor", true);
             if (key == null)

@@ -56,7 +56,7 @@ namespace Setup1.MyTextBox
         }
 
         /// <summary>
-        /// Records the install for the next start: Program.IsInstall reads MelrorixEditorPath.
+        /// Records the install for the next start: Program.IsNotInstalled reads MelrorixEditorPath.
         /// </summary>
         public static void WriteConfig()
         {

@@ -89,7 +89,7 @@ namespace Setup1.Tests
             {
                 Assert.Equal(folder, key.GetValue("MelrorixEditorPath"));
             }
-            Assert.False((bool)CallProgram("IsInstall"));
+            Assert.False((bool)CallProgram("IsNotInstalled"));
             Directory.Delete(folder, true);
         }
 
