@@ -145,7 +145,7 @@ namespace Setup1
             }
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void SetupMainForm_Load(object sender, EventArgs e)
         {
             _currentStep = Step.Notice;
             btn_Pre.Enabled = true;
@@ -168,7 +168,7 @@ namespace Setup1
                 }), "");
         }
 
-        private void Form1_FormClosing(object sender, FormClosingEventArgs e)
+        private void SetupMainForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             if (!StepFactory.InstallComplete)
             {
@@ -312,10 +312,10 @@ namespace Setup1
             this.Controls.Add(this.panelMain);
             this.HeaderText = "蓝鲸推广管家安装";
             this.Icon = (Icon)resources.GetObject("$this.Icon");
-            this.Name = "Form1";
+            this.Name = "SetupMainForm";
             this.Text = "蓝鲸推广管家安装";
-            this.FormClosing += new FormClosingEventHandler(this.Form1_FormClosing);
-            this.Load += new EventHandler(this.Form1_Load);
+            this.FormClosing += new FormClosingEventHandler(this.SetupMainForm_FormClosing);
+            this.Load += new EventHandler(this.SetupMainForm_Load);
             this.Controls.SetChildIndex(this.panelMain, 0);
             this.Controls.SetChildIndex(this.label1, 0);
             this.Controls.SetChildIndex(this.btn_Pre, 0);
