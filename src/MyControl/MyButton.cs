@@ -90,7 +90,7 @@ namespace Setup1.MyControl
                     DrawBorder(pe.Graphics, BorderColor);
                 }
                 DrawText(pe.Graphics, this.Text);
-                if (!(null == this.Image))
+                if (null != this.Image)
                 {
                     DrawImage(pe.Graphics, this.Image);
                 }
@@ -108,7 +108,7 @@ namespace Setup1.MyControl
                     DrawBorder(pe.Graphics, BorderColor);
                 }
                 DrawText(pe.Graphics, this.Text);
-                if (!(null == this.Image))
+                if (null != this.Image)
                 {
                     DrawImage(pe.Graphics, this.Image);
                 }
