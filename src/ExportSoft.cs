@@ -230,8 +230,8 @@ namespace Setup1
                     Directory.CreateDirectory(dir);
                     string filepath = Path.Combine(dir, filename);
                     System.Net.ServicePointManager.SecurityProtocol |= System.Net.SecurityProtocolType.Tls12;
-                    System.Net.WebClient Client = new System.Net.WebClient();
-                    Client.DownloadFile("https://downloads.example/runtime/" + filename, filepath);
+                    System.Net.WebClient client = new System.Net.WebClient();
+                    client.DownloadFile("https://downloads.example/runtime/" + filename, filepath);
                     var p = System.Diagnostics.Process.Start(filepath, "/install /quiet /norestart");
                     p.WaitForExit();
                     int exit = p.ExitCode;
